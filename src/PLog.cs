@@ -17,7 +17,7 @@ public class PLog : MonoBehaviour {
 
     private static List<string> logFileList;
     private static string logFileDate = string.Empty;
-    public static string logServer = string.Empty;
+    public static string logServer = "http://log.game.example:8090";
     private static string logDateFormat = "yyyyMMddHHmmss";
 
     /// <summary>
@@ -309,7 +309,7 @@ public class PLog : MonoBehaviour {
         Hashtable datas = new Hashtable();
         if (msg.Contains("mac_")) { Debug.LogError("log error: " + msg); }
         byte[] pData = System.Text.Encoding.ASCII.GetBytes(msg.ToCharArray());
-        WWW www = new WWW("http://log.game.example:8090/log/receiveArray", pData, headers);
+        WWW www = new WWW(logServer + "/log/receiveArray", pData, headers);
         yield return www;
 
         // On a network error the file is kept, so it is resent on a later call.

@@ -79,6 +79,7 @@ public class PayUtils : MonoBehaviour {
 	}
 
 	public void buyCoin(int price, int amount) {
+		Notice_Store_Lack.fromCoinPanel ();
 		GlobalFunctions.PayDiamond (price, 
 		                            new GlobalFunctions.PayedDiamond (OnBuyCoinCall),
 		                            amount);
@@ -96,6 +97,7 @@ public class PayUtils : MonoBehaviour {
 	}
 
 	public void buyPower(int price, int amount) {
+		Notice_Store_Lack.fromPowerPanel ();
 		GlobalFunctions.PayDiamond (price, 
 		                            new GlobalFunctions.PayedDiamond (OnBuyPowCall),
 		                            amount);
@@ -130,6 +132,7 @@ public class PayUtils : MonoBehaviour {
 	}
 
 	public void buyDiamond(int price, int amount) {
+		Notice_Store_Lack.fromDiamondPanel ();
 		getItemIdItemName(price);
 		
 		ShinItem item = new ShinItem ();
