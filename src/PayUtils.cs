@@ -152,6 +152,7 @@ public class PayUtils : MonoBehaviour {
 	}
 
 	public void buyDimondSuccess(PayWay _payway, string _price, string _channel, string _orderId) {
+		userDiamondNum = UserData.Instance.baseData.sumDiamondNum;
 		PLog.Write (LogType.BUY, PLog.BuyDiamond (_channel, _payway, _orderId, _price, userDiamondNum, purchasingItemAmount));
 
 		UserData userData = UserData.Instance;

@@ -36,7 +36,7 @@ public class PLogTests
 	}
 
 	[Fact]
-	public void SendPostsTheOldestFileWithZoneAndUserAndDeletesIt()
+	public void SendPostsAWaitingFileWithZoneAndUserAndDeletesIt()
 	{
 		using (Printed printed = new Printed()) {
 			Assert.True(Sends(() => { }));

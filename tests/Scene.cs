@@ -71,9 +71,15 @@ public class Printed : IDisposable
 {
 	private readonly TextWriter before = Console.Out;
 	private readonly StringWriter writer = new StringWriter();
+	private readonly TextWriter synchronized;
 
-	public Printed() { Console.SetOut(TextWriter.Synchronized(writer)); }
-	public string Text { get { return writer.ToString(); } }
+	public Printed()
+	{
+		synchronized = TextWriter.Synchronized(writer);
+		Console.SetOut(synchronized);
+	}
+
+	public string Text { get { lock (synchronized) return writer.ToString(); } }
 	public void Dispose() { Console.SetOut(before); }
 }
 

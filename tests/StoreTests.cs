@@ -77,11 +77,12 @@ public class StoreTests
 	{
 		PayUtils.Instance.buyDiamond(18, 220);
 		PanelManager.S.Load(PanelID.POPUP_STORE_DIAMOND, 5, false);
-		int diamonds = Base.sumDiamondNum;
+		int diamonds = Base.sumDiamondNum = 50;
 		Native("DKOnPaymentSuccess", "{\"itemId\":\"1868\",\"orderId\":\"order7\",\"itemPrice\":\"18\"}");
 		Assert.Equal(diamonds + 220, Base.sumDiamondNum);
 		Assert.False(Open(PanelID.POPUP_STORE_DIAMOND));
-		Assert.Contains("\"a_typ\":\"Shin:BuyDiamond\", \"a_tar\":{\"channel\":\"MMV7\",\"orderid\":\"order7\"", Logs());
+		Assert.Contains("\"orderid\":\"order7\",\"payway\":\"baidu\"},\"a_rst\":[{\"obj\":\"Dmp:Money\",\"before\":\"" + diamonds
+			+ "\", \"after\":\"" + (diamonds + 220) + "\"", Logs());
 	}
 
 	[Fact]

@@ -15,13 +15,9 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			GameObject go = obj as GameObject;
-			if (go != null) {
-				go.transform.parent = null;
-				foreach (GameObject each in go.WithChildren()) GameObject.all.Remove(each);
-			} else {
-				((Component)obj).gameObject.components.Remove((Component)obj);
-			}
+			GameObject go = (GameObject)obj;
+			go.transform.parent = null;
+			foreach (GameObject each in go.WithChildren()) GameObject.all.Remove(each);
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
