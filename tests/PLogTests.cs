@@ -29,7 +29,8 @@ public class PLogTests
 		GameServer.Instance.connectStatus = GameServer.ConnectStatus.online;
 		GameServer.Instance.UserID = "u17";
 		setUp();
-		GameServer.Instance.StartCoroutine(PLog.Send());
+		// GameApp starts an upload every 30 seconds of game time.
+		Frames(1, 30);
 		Until(() => !PLog.isSending);
 		PLog.logServer = server;
 		return Directory.GetFiles(PLog.logPath).Length == 0;

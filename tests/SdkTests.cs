@@ -42,6 +42,18 @@ public class SdkTests
 	}
 
 	[Fact]
+	public void TheServerConnectionIsOfflineAfterAFailedRequestUntilOneIsAnswered()
+	{
+		string server = GameServer.serverUrl;
+		GameServer.serverUrl += "/missing";
+		GameServer.Instance.SearchUser("", "w0", null);
+		Until(() => GameServer.Instance.connectStatus == GameServer.ConnectStatus.offline);
+		GameServer.serverUrl = server;
+		GameServer.Instance.SearchUser("", "w0", null);
+		Until(() => GameServer.Instance.connectStatus == GameServer.ConnectStatus.online);
+	}
+
+	[Fact]
 	public void SharesAndRanksReachTheirNativeNames()
 	{
 		Assert.Equal(new[] { "WeixinShareImageToFriend(pic)", "StartZBSEasy(StartZBSEasy)", "ShowRank(ShowRank)", "UpScore(120)" }, AndroidCalls(() => {
