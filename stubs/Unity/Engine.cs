@@ -276,7 +276,7 @@ namespace UnityEngine
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-			return file == null ? null : new TextAsset { name = path, text = System.IO.File.ReadAllText(file) };
+			return file == null ? null : new TextAsset { text = System.IO.File.ReadAllText(file) };
 		}
 	}
 
