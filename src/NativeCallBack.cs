@@ -351,7 +351,7 @@ public class NativeCallBack : MonoBehaviour {
 			charList.RemoveAt (0);
 		}
 
-		var limitTimeUI = GameObject.Find ("LimitTimePay_android").GetComponent<LimitTimePayUI> ();
+		var limitTimeUI = GameObject.Find ("LimitTimePay_android")?.GetComponent<LimitTimePayUI> ();
 		if (limitTimeUI != null) {
 			limitTimeUI.RefreshUI ();
 		}
@@ -360,8 +360,13 @@ public class NativeCallBack : MonoBehaviour {
 	}
 	
 	public void DKOnPayFengBuySuccess() {
-		ChrCard card = GameObject.Find ("Item6_kazama").GetComponent<ChrCard>();
-		card.OnCharGiftPayCall(PlayerCharacter.CHR_Kazama);
+		ChrCard card = GameObject.Find ("Item6_kazama")?.GetComponent<ChrCard>();
+		if (card != null) {
+			card.OnCharGiftPayCall(PlayerCharacter.CHR_Kazama);
+		} else {
+			UserData.Instance.FindCharacter(PlayerCharacter.CHR_Kazama).unlockCheck = true;
+			UserData.Instance.RefreshChrInfo(PlayerCharacter.CHR_Kazama);
+		}
 		
 		var obj = PanelManager.S.Load (PanelID.PANEL_LEVEL_RWD, 20, false);
 		MapRwdUI mapRwdUI = obj.GetComponent<MapRwdUI> ();
@@ -369,8 +374,13 @@ public class NativeCallBack : MonoBehaviour {
 	}
 	
 	public void DKOnPayAstronBuySuccess() {
-		ChrCard card = GameObject.Find ("Item5_astronaut").GetComponent<ChrCard>();
-		card.OnCharGiftPayCall(PlayerCharacter.CHR_Shin_Astronaut);
+		ChrCard card = GameObject.Find ("Item5_astronaut")?.GetComponent<ChrCard>();
+		if (card != null) {
+			card.OnCharGiftPayCall(PlayerCharacter.CHR_Shin_Astronaut);
+		} else {
+			UserData.Instance.FindCharacter(PlayerCharacter.CHR_Shin_Astronaut).unlockCheck = true;
+			UserData.Instance.RefreshChrInfo(PlayerCharacter.CHR_Shin_Astronaut);
+		}
 		
 		var obj = PanelManager.S.Load (PanelID.PANEL_LEVEL_RWD, 20, false);
 		MapRwdUI mapRwdUI = obj.GetComponent<MapRwdUI> ();
@@ -387,7 +397,7 @@ public class NativeCallBack : MonoBehaviour {
 		MapRwdUI mapRwdUI = obj.GetComponent<MapRwdUI> ();
 		mapRwdUI.Refresh (chr);
 
-		var limitTimeUI = GameObject.Find ("LimitTimePay_android").GetComponent<LimitTimePayUI> ();
+		var limitTimeUI = GameObject.Find ("LimitTimePay_android")?.GetComponent<LimitTimePayUI> ();
 		if (limitTimeUI != null) {
 			limitTimeUI.RefreshUI ();
 		}
@@ -405,7 +415,7 @@ public class NativeCallBack : MonoBehaviour {
 		rwd.Refresh (pets);
 		GlobalFunctions.SavePetsData (pets);
 
-		var limitTimeUI = GameObject.Find ("LimitTimePay_android").GetComponent<LimitTimePayUI> ();
+		var limitTimeUI = GameObject.Find ("LimitTimePay_android")?.GetComponent<LimitTimePayUI> ();
 		if (limitTimeUI != null) {
 			limitTimeUI.RefreshUI ();
 		}

@@ -21,7 +21,7 @@ public class Notification : MonoBehaviour {
 		}
 	}
 	private bool notiFrag;
-	private int notiIndex;
+	private int notiIndex = 1;
 
 	/// <summary>
 	/// add notification.
@@ -82,8 +82,8 @@ public class Notification : MonoBehaviour {
 				notiFrag = true;
 				Debug.Log("yxx ====>alarmCancel: notiIndex = " + notiIndex);
 				AndroidJavaClass jc = new AndroidJavaClass("com.example.notitest.NotificationMainActivity");
-				// notiIndex is 0 until RegistAlram has run once, so a cancel before any
-				// registration passes index 0.
+				// notiIndex starts at 1, the low-energy alarm's index, so a pending alarm from an
+				// earlier run is cancelled too.
 				jc.CallStatic("alarmCancel", notiIndex); 	
 			}
 		}else if(Application.platform == RuntimePlatform.IPhonePlayer){

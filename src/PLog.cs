@@ -295,8 +295,8 @@ public class PLog : MonoBehaviour {
 
         // Nothing is sent when no files are waiting, or when the user id is empty or contains
         // "mac".
-        if (PLog.logFileList.Count <= 0 || GameServer.Instance.UserID.Contains("mac")
-                      || string.IsNullOrEmpty(GameServer.Instance.UserID)) { PLog.isSending = false; yield break; }
+        if (PLog.logFileList.Count <= 0 || string.IsNullOrEmpty(GameServer.Instance.UserID)
+                      || GameServer.Instance.UserID.Contains("mac")) { PLog.isSending = false; yield break; }
         // Only the oldest-listed file is sent per call. Its lines are decoded and joined into one
         // JSON array.
         string file = logFileList[0];
@@ -308,7 +308,7 @@ public class PLog : MonoBehaviour {
         headers.Add("Content-Type", "application/json");
         Hashtable datas = new Hashtable();
         if (msg.Contains("mac_")) { Debug.LogError("log error: " + msg); }
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(msg.ToCharArray());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(msg.ToCharArray());
         WWW www = new WWW(logServer + "/log/receiveArray", pData, headers);
         yield return www;
 
@@ -321,7 +321,7 @@ public class PLog : MonoBehaviour {
 
         Dictionary<string, object> json = Json.Deserialize(System.Text.Encoding.UTF8.GetString(www.bytes)) as Dictionary<string, object>;
         // log success, will delete the logfile
-        if (json.ContainsKey("success"))
+        if (json != null && json.ContainsKey("success"))
         {
             // The file is deleted only when the reply has a "success" key. Otherwise it stays for
             // a retry.

@@ -40,8 +40,9 @@ public class SdkUtils : MonoBehaviour {
             // 621355968000000000 is the tick count of 1970-01-01 UTC, and dividing by 10000000
             // turns ticks into seconds, so timeNow is Unix seconds.
             long timeNow = ((DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000000);
-            // long.Parse throws if the saved value is missing or not a number.
-            long timeExpire = long.Parse(PlayerPrefs.GetString("sina_expiresIn"));
+            // A missing or non-numeric saved value reads as 0, so the token counts as expired.
+            long timeExpire;
+            long.TryParse(PlayerPrefs.GetString("sina_expiresIn"), out timeExpire);
             GlobalFunctions.Log("yxx====>timeExpire:" + timeExpire.ToString());
             GlobalFunctions.Log("yxx====>timeNow:" + timeNow.ToString());
             
@@ -93,14 +94,14 @@ public class SdkUtils : MonoBehaviour {
 
     public void AdvertInit() {
         Debug.LogError("adverint2");
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("DKAdvertInit", new object[]{ "advertInit" });
     }
 
     public void StartZBS() {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("StartZBS", new object[]{ "StartZBS" });
     }
 
@@ -109,40 +110,40 @@ public class SdkUtils : MonoBehaviour {
     /// StartZBSEasy calls ShowRank.
     /// </summary>
     public void ShowZBSRank() {
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("StartZBSEasy", new object[]{ "StartZBSEasy" });
     }
 
 	public void StartZBSEasy(){
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("ShowRank", new object[]{ "ShowRank" });
 	}
 
     public void UpZBSScore(int score) {
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		// The score is passed as a string, not an int.
 		jo.Call("UpScore", new object[]{ score.ToString() });
     }
 		
     public void SinaWeiboOnAuth() {
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 
 		jo.Call("SinaWeiboOnAuth", new object[]{ "test" });
     }
 
     public void SinaGetUsersInfo() {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("SinaGetUsersInfo", new object[]{ SinaOnAuthToken });
     }
 
     public void SinaGetFriendsInfo() {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("SinaGetFriendsInfo", new object[]{ SinaOnAuthToken });
     }
 

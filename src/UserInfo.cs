@@ -30,9 +30,7 @@ public class UserInfo : UnityEngine.MonoBehaviour
 		StringBuilder sb = new StringBuilder();
 		
 		sb.AppendFormat("userId = {0}", userId);
-		// There is no separator between userId and weiboId, so the two values run together in the
-		// output.
-		sb.AppendFormat("weiboId={0}", weiboId);
+		sb.AppendFormat("&weiboId={0}", weiboId);
 		sb.AppendFormat("&userName={0}", userName);
 		sb.AppendFormat("&isRegister={0}", isRegister.ToString());
 		

@@ -67,6 +67,8 @@ public class SdkTests
 	[Fact]
 	public void TheTokenExpiresThirtyDaysAfterItWasSaved()
 	{
+		PlayerPrefs.DeleteKey("sina_expiresIn");
+		Assert.True(SdkUtils.Instance.IsTokenExpired);
 		PlayerPrefs.SetString("sina_expiresIn", (Now - 2592000 + 60).ToString());
 		Assert.False(SdkUtils.Instance.IsTokenExpired);
 		PlayerPrefs.SetString("sina_expiresIn", (Now - 2592000 - 60).ToString());
@@ -85,7 +87,7 @@ public class SdkTests
 		int crayons = Base.crayonNum;
 		PlayerLoop.Send("OnApplicationPause", false);
 		Base.crayonNum = 2;
-		Assert.Equal(new[] { "alarmCancel(0)" }, AndroidCalls(() => Frames(2, 0)));
+		Assert.Equal(new[] { "alarmCancel(1)" }, AndroidCalls(() => Frames(2, 0)));
 		var paused = AndroidCalls(() => PlayerLoop.Send("OnApplicationPause", true));
 		Assert.Equal(2, paused.Count);
 		Assert.EndsWith(", 900, 1)", paused[0]);

@@ -110,7 +110,13 @@ public class StoreTests
 	[Fact]
 	public void TheCharacterGiftUnlocksTheLockedOnesAndRefundsAnOwnedOne()
 	{
-		UserData.Instance.FindCharacter(PlayerCharacter.CHR_Kazama).unlockCheck = true;
+		UserData.Instance.FindCharacter(PlayerCharacter.CHR_Kazama).unlockCheck = false;
+		GameObject card = Find("Item6_kazama");
+		card.SetActive(false);
+		Native("DKOnPaymentSuccess", "{\"itemId\":\"5083\",\"orderId\":\"o10\",\"itemPrice\":\"10\"}");
+		card.SetActive(true);
+		Assert.True(UserData.Instance.FindCharacter(PlayerCharacter.CHR_Kazama).unlockCheck);
+		Assert.Equal("风间", Label("PanelManager/" + PanelID.PANEL_LEVEL_RWD));
 		int diamonds = Base.sumDiamondNum;
 		using (Printed printed = new Printed()) {
 			Native("DKOnPaymentSuccess", "{\"itemId\":\"5082\",\"orderId\":\"o4\",\"itemPrice\":\"30\"}");
@@ -133,6 +139,13 @@ public class StoreTests
 		Assert.Equal("小新", Label("PanelManager/" + PanelID.PANEL_LEVEL_RWD));
 		Assert.Equal(1, Base.slotUnlock[1]);
 		Assert.DoesNotContain("宇航员", Label("LimitTimePay_android"));
+
+		GameObject pay = Find("LimitTimePay_android");
+		pay.SetActive(false);
+		Base.slotUnlock[1] = 0;
+		Native("DKOnPaymentSuccess", "{\"itemId\":\"5088\",\"orderId\":\"o11\",\"itemPrice\":\"12\"}");
+		pay.SetActive(true);
+		Assert.Equal(1, Base.slotUnlock[1]);
 	}
 
 	[Fact]
