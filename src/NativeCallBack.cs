@@ -296,8 +296,8 @@ public class NativeCallBack : MonoBehaviour {
 		int totalDia = 0;
 		List<string> chrNameList = new List<string> ();
 		for (int i = 0; i < chr.Length; i++) {
-			CharacterData charData = null;
-			if (!(charData = userData.FindCharacter (chr [i])).unlockCheck) {
+			CharacterData charData = userData.FindCharacter (chr [i]);
+			if (!charData.unlockCheck) {
 				GlobalFunctions.Log ("calratra====>null" + chr [i]);
 				charList.Add (chr [i]);
 
@@ -310,7 +310,7 @@ public class NativeCallBack : MonoBehaviour {
 				}
 				var obj = GameObject.Find (idStr);
 				if (obj != null) {
-					ChrCard card = GameObject.Find (idStr).GetComponent<ChrCard>();
+					ChrCard card = obj.GetComponent<ChrCard>();
 					card.OnCharGiftPayCall(chr [i]);
 				} else {
 					userData.FindCharacter(chr[i]).unlockCheck = true;

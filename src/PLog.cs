@@ -306,9 +306,8 @@ public class PLog : MonoBehaviour {
         Hashtable headers = new Hashtable();
       
         headers.Add("Content-Type", "application/json");
-        Hashtable datas = new Hashtable();
         if (msg.Contains("mac_")) { Debug.LogError("log error: " + msg); }
-        byte[] pData = System.Text.Encoding.UTF8.GetBytes(msg.ToCharArray());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(msg);
         WWW www = new WWW(logServer + "/log/receiveArray", pData, headers);
         yield return www;
 
@@ -347,11 +346,11 @@ public class PLog : MonoBehaviour {
 
     private static List<string> fileList()
     {
-        List<string> _files = new List<string>();
+        List<string> _files;
 
         List<string> _logFiles = new List<string>();
         string today = DateTime.Now.ToString(PLog.logDateFormat);
-        string[] files = Directory.GetFiles(PLog.logPath); _files = new List<string>(files);
+        _files = new List<string>(Directory.GetFiles(PLog.logPath));
         for (int i = 0; i < _files.Count; i++)
         {
             string file = Path.GetFileName(_files[i]);

@@ -51,7 +51,7 @@ public class PetDataHelper
 
         for(int i = 0; i < 5; i++)
         {
-            PetNewAdd[i] = (bool)UserData.Instance.exData2.GetPetRedPoint(i);
+            PetNewAdd[i] = UserData.Instance.exData2.GetPetRedPoint(i);
         }
     }
 
@@ -159,9 +159,7 @@ public class PetDataHelper
                     }
                     else
                     {
-                        int tmpCnt = UserData.Instance.petItems[pet.id].count;
-                        tmpCnt -= selMergePetsCnt[i];
-                        UserData.Instance.petItems[pet.id].count = tmpCnt;
+                        UserData.Instance.petItems[pet.id].count -= selMergePetsCnt[i];
                     }
                     mergePetScore += pet.basicrare * selMergePetsCnt[i];
                 }

@@ -25,8 +25,7 @@ public class PlayerPrefsManager  {
 
         foreach (string key in dic.Keys)
         {
-            string str = dic[key];
-            Save(key, str);
+            Save(key, dic[key]);
         }
         
     }
