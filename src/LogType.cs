@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public struct LogType {
     private string str;
-    public LogType(string aa)
+    public LogType(string value)
     {
-        str = aa;
+        str = value;
     }
     public static string BUY = "buy";
     public static string OTHER = "other";

@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public struct PayWay {
 	private string str;
-	public PayWay(string aa)
+	public PayWay(string value)
     {
-        str = aa;
+        str = value;
 	}
 	public static string BAIDU = "baidu";
 	public static string APPSTORE = "appstore";

@@ -10,8 +10,8 @@ public class TextLoader : MonoBehaviour
 		if (text_id != null && text_id.Length >= 1)
 		{
 			// Needs a UILabel on the same object, or the next line throws.
-			UILabel tt = GetComponent<UILabel>();
-			tt.text = TextResManager.instance.Get(text_id);
+			UILabel label = GetComponent<UILabel>();
+			label.text = TextResManager.instance.Get(text_id);
 		}
 	}
 }
