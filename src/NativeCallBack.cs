@@ -266,9 +266,9 @@ public class NativeCallBack : MonoBehaviour {
 		userData.baseData.getSuperGift = 1;
 		userData.RefreshBase();
 		
-		AddItem(508,10);
-		AddItem(513,8);
-		AddItem(503,10);
+		AddItem((int)StageObjectType.ITEM_START_ACTION_1000,10);
+		AddItem((int)StageObjectType.ITEM_NO_CD,8);
+		AddItem((int)StageObjectType.ITEM_BARRIER,10);
 
 		GameAlert.Show ("购买成功");
 		var levelReadyUI = GameObject.FindObjectOfType<LevelReadyUI> ();
@@ -447,8 +447,8 @@ public class NativeCallBack : MonoBehaviour {
 		baseData.sumDiamondNum += 10;
 		baseData.coinNum += 2000;
 		baseData.entrainceNum += 30;
-		userData.AddItemCnt (511, 5);
-		userData.AddItemCnt (508, 5);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_END_EXCHANGE, 5);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_START_ACTION_1000, 5);
 		userData.RefreshBase ();
 		userData.RefreshItem ();
 	}
@@ -458,12 +458,12 @@ public class NativeCallBack : MonoBehaviour {
 		PLog.Write (LogType.BUY, PLog.SuperGift(_channel, _pay, _orderid, _price, "801"));
 
 		userData.baseData.getItemGift = 1;
-		userData.AddItemCnt (508, 8);
-		userData.AddItemCnt (510, 8);
-		userData.AddItemCnt (503, 5);
-		userData.AddItemCnt (509, 5);
-		userData.AddItemCnt (511, 8);
-		userData.AddItemCnt (507, 5);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_START_ACTION_1000, 8);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_END_ACTION_1000, 8);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_BARRIER, 5);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_END_ACTION_300, 5);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_END_EXCHANGE, 8);
+		userData.AddItemCnt ((int)StageObjectType.ITEM_START_ACTION_300, 5);
 
 		GameAlert.Show ("购买成功");
 		if (BannerItemUI.S != null) {
